@@ -1,0 +1,8 @@
+namespace Ixtador
+{
+    public enum UnitSystem
+    {
+        Metric,
+        Imperial
+    }
+}
