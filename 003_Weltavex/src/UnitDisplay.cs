@@ -11,7 +11,7 @@ internal static partial class UnitDisplay
 
     public static string FormatTensileCapacity(double forceValue, UnitSystem unitSystem)
     {
-        var value = FormatNumber(ToDisplayUnits(forceValue, unitSystem), 2u);
+        var value = UnitHelper.FormatValue(ToDisplayUnits(forceValue, unitSystem), 2u);
 
         if (unitSystem == UnitSystem.Metric)
             return $"{value} kN/m";
@@ -21,7 +21,7 @@ internal static partial class UnitDisplay
 
     public static string FormatFactoredCapacity(double forceValue, bool isFofSdependent, UnitSystem unitSystem)
     {
-        var display = FormatNumber(forceValue, 2u);
+        var display = UnitHelper.FormatValue(forceValue, 2u);
         var unit = unitSystem == UnitSystem.Metric ? " kN/m" : " lbf/ft";
 
         display += unit;

@@ -11,10 +11,10 @@ internal static class GridCalculations
   /// </summary>
   public static string FormatValue(double value, uint decimals = 2)
   {
-    string format = EmbeddedTextLoader.LoadText("", 58462);
+    string format = ResourceDecoder.DecodeString("", 58462);
     for (int i = 0; i < decimals; i++)
     {
-      format += EmbeddedTextLoader.LoadText("", 59359);
+      format += ResourceDecoder.DecodeString("", 59359);
     }
     return value.ToString(format, CultureInfo.CurrentCulture);
   }
@@ -24,7 +24,7 @@ internal static class GridCalculations
   /// </summary>
   public static UnitSystem GetUnitSystem()
   {
-    if (Document.Get(EmbeddedTextLoader.LoadText("", 58540)) == EmbeddedTextLoader.LoadText("", 62824))
+    if (Document.Get(ResourceDecoder.DecodeString("", 58540)) == ResourceDecoder.DecodeString("", 62824))
     {
       return UnitSystem.Metric;
     }
@@ -39,9 +39,9 @@ internal static class GridCalculations
     string text = FormatValue(ToDisplayUnits(value, unitSystem), 2);
     if (unitSystem == UnitSystem.Metric)
     {
-      return text + EmbeddedTextLoader.LoadText("", 57571);
+      return text + ResourceDecoder.DecodeString("", 57571);
     }
-    return text + EmbeddedTextLoader.LoadText("", 59574);
+    return text + ResourceDecoder.DecodeString("", 59574);
   }
 
   /// <summary>
@@ -52,15 +52,15 @@ internal static class GridCalculations
     string text = FormatValue(value, 2);
     if (unitSystem == UnitSystem.Metric)
     {
-      text += EmbeddedTextLoader.LoadText("", 57571);
+      text += ResourceDecoder.DecodeString("", 57571);
     }
     else
     {
-      text += EmbeddedTextLoader.LoadText("", 59574);
+      text += ResourceDecoder.DecodeString("", 59574);
     }
     if (foSDependent)
     {
-      text += EmbeddedTextLoader.LoadText("", 61046);
+      text += ResourceDecoder.DecodeString("", 61046);
     }
     return text;
   }

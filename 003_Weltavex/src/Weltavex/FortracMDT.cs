@@ -98,7 +98,7 @@ namespace Weltavex
 		{
 			get
 			{
-				return UnitDisplay.DoubleToStringNRF(this.InterfaceShearAngle, 2);
+				return UnitHelper.FormatValue(this.InterfaceShearAngle, 2);
 			}
 		}
 
@@ -285,7 +285,7 @@ namespace Weltavex
 		{
 			get
 			{
-                return UnitDisplay.DoubleToStringNRF(this.OverallReductionFactor, 4);
+                return UnitHelper.FormatValue(this.OverallReductionFactor, 4);
 			}
 		}
         
@@ -350,7 +350,7 @@ namespace Weltavex
 		{
 			get
 			{
-                string strSpace = this.ujUnitSystem == UnitSystem.Metric ? EmbeddedTextReader.DecodeString("", 63150) : EmbeddedTextReader.DecodeString("", 59398);
+                string strSpace = this.ujUnitSystem == UnitSystem.Metric ? ResourceDecoder.DecodeString("", 63150) : ResourceDecoder.DecodeString("", 59398);
                 return this.dintadInterfaceAdhesionValue.ToString() + strSpace;
             }
 		}
@@ -368,7 +368,7 @@ namespace Weltavex
 		{
 			GeosyntheticCalculatedProperties cpsProperties = new GeosyntheticCalculatedProperties();
             cpsProperties.foSDependent = this.IsFofSDependent;
-            cpsProperties.integrationOption = this.ForceDistribution == ForceDistributionType.Point ? IntegrationOption.Simple : IntegrationOption.Moment;
+            cpsProperties.integrationOption = this.ForceDistribution == ForceDistributionType.Concentrated ? IntegrationOption.Point : IntegrationOption.Average;
             cpsProperties.faceAnchorage = this.Anchorage;
             cpsProperties.surfaceAreaFactor = this.SurfaceAreaFactor;
             cpsProperties.interfaceShearAngle = this.InterfaceShearAngle;

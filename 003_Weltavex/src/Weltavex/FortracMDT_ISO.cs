@@ -81,7 +81,7 @@ namespace Weltavex
         [Label("Interface Shear Angle (\u00B0)")]
         public string InterfaceShearAngleDisplay
         {
-            get { return UnitDisplay.FormatNumber(InterfaceShearAngleRad, 2u); }
+            get { return UnitHelper.FormatValue(InterfaceShearAngleRad, 2u); }
         }
 
         [Label("Pullout Resistance Reduction Factor")]
@@ -309,7 +309,7 @@ namespace Weltavex
         [Label("Overall Reduction Factor")]
         public string OverallRFDisplay
         {
-            get { return UnitDisplay.FormatNumber(OverallRF, 4u); }
+            get { return UnitHelper.FormatValue(OverallRF, 4u); }
         }
 
         // Tal is the allowable tensilecapacity
@@ -357,7 +357,7 @@ namespace Weltavex
             {
                 foSDependent = IsFofSDependent,
                 faceAnchorage = Anchorage,
-                integrationOption = (ForceDistribution == ForceDistributionType.Distributed ? IntegrationOption.Linear : IntegrationOption.Constant),
+                integrationOption = (ForceDistribution == ForceDistributionType.Distributed ? IntegrationOption.Average : IntegrationOption.Point),
                 interfaceShearAngle = InterfaceShearAngleRad,
                 pulloutReductionFactor = ResRF,
                 forceOrientation = ForceOrientation,

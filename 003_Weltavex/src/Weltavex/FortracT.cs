@@ -65,7 +65,7 @@ namespace Weltavex
         // read-only
         [Label("Interface Shear Angle (°)")]
         public string InterfaceShearAngleDisplay =>
-            UnitDisplay.FormatNumber(InterfaceShearAngleDegrees, 2u);
+            UnitHelper.FormatValue(InterfaceShearAngleDegrees, 2u);
 
         [Label("Pullout Resistance Reduction Factor")]
         public double ResRF { get; set; }
@@ -216,7 +216,7 @@ namespace Weltavex
         private double OverallRF => DesignLifeRF * ProductRF * _ccl * EnvironmentRF * _additionalRF;
 
         [Label("Overall Reduction Factor")]
-        public string OverallRFDisplay => UnitDisplay.FormatNumber(OverallRF, 4u);
+        public string OverallRFDisplay => UnitHelper.FormatValue(OverallRF, 4u);
 
         private double FactoredTensileCapacity => UnitDisplay.ToDisplayUnits(TensileCapacity, _unitSystem) / OverallRF;
 
@@ -245,9 +245,9 @@ namespace Weltavex
             var props = new GeosyntheticCalculatedProperties
             {
                 foSDependent = IsFofSDependent,
-                integrationOption = ForceDistribution == ForceDistributionType.Continuous
-                    ? IntegrationOption.Continuous
-                    : IntegrationOption.Discrete,
+                integrationOption = ForceDistribution == ForceDistributionType.Distributed
+                    ? IntegrationOption.Average
+                    : IntegrationOption.Point,
                 faceAnchorage = Anchorage,
                 surfaceAreaFactor = SurfaceAreaFactor,
                 interfaceShearAngle = InterfaceShearAngleDegrees,

@@ -112,7 +112,7 @@ namespace Norrovan
 
         public Terramesh()
         {
-            units = StringModifiers.DefaultUnits();
+            units = UnitHelper.GetUnitSystem();
             ForceOrientation = 0.0;
             ResRF = 1.0;
             InternalFrictionAngle = 0.0;
@@ -173,7 +173,7 @@ namespace Norrovan
         }
 
         [Label("Interface Shear Angle (°)")]
-        public string InterfaceShearAngleDisplay { get { return StringModifiers.Number(calculatedInterfaceShearAngle, 2); } }
+        public string InterfaceShearAngleDisplay { get { return UnitHelper.FormatValue(calculatedInterfaceShearAngle, 2); } }
 
         [Label("Pullout Resistance Reduction Factor")]
         public double ResRF
@@ -186,7 +186,7 @@ namespace Norrovan
         public static bool Anchorage => true;
 
         [Label("Tensile Capacity")]
-        public string TensileCapacityDisplay { get { return StringModifiers.Force(nominalTensileCapacity, units); } }
+        public string TensileCapacityDisplay { get { return UnitHelper.FormatWithUnit(nominalTensileCapacity, units); } }
 
         double nominalTensileCapacity
         {
@@ -228,11 +228,11 @@ namespace Norrovan
         }
 
         [Label("Overall Reduction Factor")]
-        public string OverallRFDisplay { get { return StringModifiers.Number(overallReductionFactor, 4); } }
+        public string OverallRFDisplay { get { return UnitHelper.FormatValue(overallReductionFactor, 4); } }
 
         double factoredTensileCapacity
         {
-            get { return StringModifiers.ForceFactor(nominalTensileCapacity, units) / overallReductionFactor; }
+            get { return UnitHelper.ConvertToUnitSystem(nominalTensileCapacity, units) / overallReductionFactor; }
         }
 
         [Label("Factored Tensile Capacity")]
@@ -240,7 +240,7 @@ namespace Norrovan
         {
             get
             {
-                return StringModifiers.FactoredForce(factoredTensileCapacity, IsFofSDependent, units);
+                return UnitHelper.FormatFactoredWithUnit(factoredTensileCapacity, IsFofSDependent, units);
             }
         }
 
@@ -284,10 +284,10 @@ namespace Norrovan
             GeosyntheticCalculatedProperties data = new GeosyntheticCalculatedProperties();
             data.foSDependent = IsFofSDependent;
             data.integrationOption = ForceDistribution == ForceDistributionType.Distributed
-                ? IntegrationOption.Distributed
-                : IntegrationOption.Concentrated;
+                ? IntegrationOption.Average
+                : IntegrationOption.Point;
             data.tensileCapacityReductionFactor = overallReductionFactor;
-            data.tensileCapacity = StringModifiers.ForceFactor(nominalTensileCapacity, units);
+            data.tensileCapacity = UnitHelper.ConvertToUnitSystem(nominalTensileCapacity, units);
             data.surfaceAreaFactor = this.SurfaceAreaFactor;
             data.interfaceAdhesion = interfaceAdhesion;
             data.forceOrientation = ForceOrientation;

@@ -160,7 +160,7 @@ namespace Norrovan
 		{
 			get
 			{
-				return UnitUtilities.FormatValue(InterfaceShearAngle, 2u);
+				return UnitHelper.FormatValue(InterfaceShearAngle, 2u);
 			}
 		}
 
@@ -247,7 +247,7 @@ namespace Norrovan
 		{
 			get
 			{
-				return UnitUtilities.GetForceRateString(TensileCapacity, selectedUnits);
+				return UnitHelper.FormatWithUnit(TensileCapacity, selectedUnits);
 			}
 		}
 
@@ -295,11 +295,11 @@ namespace Norrovan
 		{
 			get
 			{
-				if (Analysis != CommonAnalysis.Standard)
+				if (Analysis != CommonAnalysis.Static)
 				{
 					return 1.0;
 				}
-				if (Temperature == CommonTemperature.Ambient)
+				if (Temperature == CommonTemperature.C20)
 				{
 					switch (DesignLife)
 					{
@@ -327,7 +327,7 @@ namespace Norrovan
 		{
 			get
 			{
-				if (Temperature == CommonTemperature.Ambient)
+				if (Temperature == CommonTemperature.C20)
 				{
 					if (DesignLife == ParaGridDesignLife.Year60)
 					{
@@ -486,7 +486,7 @@ namespace Norrovan
 		{
 			get
 			{
-				return UnitUtilities.FormatValue(OverallRF, 4u);
+				return UnitHelper.FormatValue(OverallRF, 4u);
 			}
 		}
 
@@ -494,7 +494,7 @@ namespace Norrovan
 		{
 			get
 			{
-				return UnitUtilities.ConvertForceRate(TensileCapacity, selectedUnits) / OverallRF;
+				return UnitHelper.ConvertToUnitSystem(TensileCapacity, selectedUnits) / OverallRF;
 			}
 		}
 
@@ -503,7 +503,7 @@ namespace Norrovan
 		{
 			get
 			{
-				return UnitUtilities.GetCustomUnitForceRateString(FactorTensileCapacityD, IsFofSDependent, selectedUnits);
+				return UnitHelper.FormatFactoredWithUnit(FactorTensileCapacityD, IsFofSDependent, selectedUnits);
 			}
 		}
 
@@ -551,7 +551,7 @@ namespace Norrovan
 		{
 			get
 			{
-				return interfaceAdhesion + ((selectedUnits == UnitSystem.English) ? " lb/ft" : " N/m");
+				return interfaceAdhesion + ((selectedUnits == UnitSystem.Imperial) ? " lb/ft" : " N/m");
 			}
 		}
 
@@ -566,7 +566,7 @@ namespace Norrovan
 
 		public ParaGrid()
 		{
-			selectedUnits = UnitUtilities.GetApplicationUnits();
+			selectedUnits = UnitHelper.GetUnitSystem();
 			InternalFrictionAngle = 0.0;
 			ForceOrientation = 0.0;
 			ResRF = 1.0;
@@ -576,9 +576,9 @@ namespace Norrovan
 		{
 			GeosyntheticCalculatedProperties geosyntheticCalculatedProperties = new GeosyntheticCalculatedProperties();
 			geosyntheticCalculatedProperties.foSDependent = IsFofSDependent;
-			geosyntheticCalculatedProperties.integrationOption = ((ForceDistribution == ForceDistributionType.Minimum) ? IntegrationOption.Avg : IntegrationOption.Min);
+			geosyntheticCalculatedProperties.integrationOption = ((ForceDistribution == ForceDistributionType.Distributed) ? IntegrationOption.Average : IntegrationOption.Point);
 			geosyntheticCalculatedProperties.tensileCapacityReductionFactor = OverallRF;
-			geosyntheticCalculatedProperties.tensileCapacity = UnitUtilities.ConvertForceRate(TensileCapacity, selectedUnits);
+			geosyntheticCalculatedProperties.tensileCapacity = UnitHelper.ConvertToUnitSystem(TensileCapacity, selectedUnits);
 			geosyntheticCalculatedProperties.surfaceAreaFactor = SurfaceAreaFactor;
 			geosyntheticCalculatedProperties.pulloutReductionFactor = ResRF;
 			geosyntheticCalculatedProperties.interfaceAdhesion = interfaceAdhesion;

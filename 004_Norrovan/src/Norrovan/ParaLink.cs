@@ -9,7 +9,7 @@ namespace Norrovan
     {
         public ParaLink()
         {
-            this.m_unitSystem = Helper.GetUnitSystem(); 
+            this.m_unitSystem = UnitHelper.GetUnitSystem(); 
         }
 
         UnitSystem m_unitSystem;
@@ -98,7 +98,7 @@ namespace Norrovan
         {
             get
             {
-                return Helper.FormatDouble(this.GetInterfaceShearAngle(), 2);
+                return UnitHelper.FormatValue(this.GetInterfaceShearAngle(), 2);
             }
         }
 
@@ -163,7 +163,7 @@ namespace Norrovan
             {
                 double u = this.GetTensileCapacity();
 
-                return Helper.DisplayForce(u, m_unitSystem);
+                return UnitHelper.FormatWithUnit(u, m_unitSystem);
             }
         }
 
@@ -294,11 +294,11 @@ namespace Norrovan
         {
             switch (Analysis)
             {
-                case CommonAnalysis.LongTerm:
+                case CommonAnalysis.Static:
                 {
                     switch (Temperature)
                     {
-                        case CommonTemperature.LessThanForty:
+                        case CommonTemperature.C20:
                         {
                             switch (DesignLife)
                             {
@@ -363,7 +363,7 @@ namespace Norrovan
         {
             switch (Temperature)
             {
-                case CommonTemperature.LessThanForty:
+                case CommonTemperature.C20:
                 {
                     switch (DesignLife)
                     {
@@ -766,7 +766,7 @@ namespace Norrovan
         {
             get
             {
-                return Helper.FormatDouble(this.OverallRF, 4);
+                return UnitHelper.FormatValue(this.OverallRF, 4);
             }
         }
 
@@ -774,7 +774,7 @@ namespace Norrovan
         {
             get
             {
-                return Helper.ConvertForce(this.GetTensileCapacity(), this.m_unitSystem) / this.OverallRF;
+                return UnitHelper.ConvertToUnitSystem(this.GetTensileCapacity(), this.m_unitSystem) / this.OverallRF;
             }
         }
 
@@ -783,7 +783,7 @@ namespace Norrovan
         {
             get
             {
-                return Helper.DisplayForce(this.factoredTensileCapacity, this.IsFofSDependent, this.m_unitSystem);
+                return UnitHelper.FormatFactoredWithUnit(this.factoredTensileCapacity, this.IsFofSDependent, this.m_unitSystem);
             }
         }
 
@@ -822,7 +822,7 @@ namespace Norrovan
             get
             {
                 return this.m_interfaceAdhesion.ToString()
-                    + "  " + (this.m_unitSystem == UnitSystem.SI ? "kPa" : "lbs/ft²");
+                    + "  " + (this.m_unitSystem == UnitSystem.Metric ? "kPa" : "lbs/ft²");
             }
         }
 
@@ -843,12 +843,12 @@ namespace Norrovan
 
             calculatedProperties.foSDependent = this.IsFofSDependent;
             calculatedProperties.integrationOption 
-                = (this.ForceDistribution == ForceDistributionType.Triangular) ? 
-                IntegrationOption.Triangular : IntegrationOption.Uniform;
+                = (this.ForceDistribution == ForceDistributionType.Distributed) ? 
+                IntegrationOption.Average : IntegrationOption.Point;
 
             calculatedProperties.tensileCapacityReductionFactor = this.OverallRF;
 
-            calculatedProperties.tensileCapacity = Helper.ConvertForce(this.GetTensileCapacity(), this.m_unitSystem);
+            calculatedProperties.tensileCapacity = UnitHelper.ConvertToUnitSystem(this.GetTensileCapacity(), this.m_unitSystem);
 
             calculatedProperties.surfaceAreaFactor = this.SurfaceAreaFactor;
             calculatedProperties.interfaceAdhesion = this.m_interfaceAdhesion;

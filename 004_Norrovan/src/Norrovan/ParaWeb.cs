@@ -131,7 +131,7 @@ namespace Norrovan
         {
             get
             {
-                return UnitHelper.FormatNumber(this.InterfaceShearAngle, 2);
+                return UnitHelper.FormatValue(this.InterfaceShearAngle, 2);
             }
         }
 
@@ -241,7 +241,7 @@ namespace Norrovan
         [LabelAttribute("Tensile Capacity")]
         public string TensileCapacityDisplay
         {
-            get { return UnitHelper.FormatForce(this.TensileCapacity, this.unitSystem); }
+            get { return UnitHelper.FormatWithUnit(this.TensileCapacity, this.unitSystem); }
         }
 
         private double TensileCapacity
@@ -287,8 +287,8 @@ namespace Norrovan
             {
                 switch (this.Analysis)
                 {
-                    case CommonAnalysis.Permanent:
-                        if (this.Temperature == CommonTemperature.Option2To20)
+                    case CommonAnalysis.Static:
+                        if (this.Temperature == CommonTemperature.C20)
                         {
                             switch (this.DesignLife)
                             {
@@ -325,7 +325,7 @@ namespace Norrovan
             {
                 switch (this.Temperature)
                 {
-                    case CommonTemperature.Option2To20:
+                    case CommonTemperature.C20:
                         if (this.DesignLife == CommonDesignLife.Year2)
                         {
                             switch (this.PH)
@@ -510,12 +510,12 @@ namespace Norrovan
         [LabelAttribute("Overall Reduction Factor")]
         public string OverallRFDisplay
         {
-            get { return UnitHelper.FormatNumber(this.OverallRF, 4); }
+            get { return UnitHelper.FormatValue(this.OverallRF, 4); }
         }
 
         private double FactoredTensileCapacity
         {
-            get { return UnitHelper.ConvertForce(this.TensileCapacity, this.unitSystem) / this.OverallRF; }
+            get { return UnitHelper.ConvertToUnitSystem(this.TensileCapacity, this.unitSystem) / this.OverallRF; }
         }
 
         [LabelAttribute("Factored Tensile Capacity")]
@@ -523,7 +523,7 @@ namespace Norrovan
         {
             get
             {
-                return UnitHelper.FormatFactoredForce(this.FactoredTensileCapacity, this.IsFofSDependent, this.unitSystem);
+                return UnitHelper.FormatFactoredWithUnit(this.FactoredTensileCapacity, this.IsFofSDependent, this.unitSystem);
             }
         }
 
@@ -566,7 +566,7 @@ namespace Norrovan
         public string InterfaceAdhesionDisplay {
             get {
                 string result = this.interfaceAdhesion.ToString();
-                if (this.unitSystem == UnitSystem.US)
+                if (this.unitSystem == UnitSystem.Imperial)
                 {
                     result += " psf";
                 }
@@ -591,15 +591,15 @@ namespace Norrovan
             props.foSDependent = this.IsFofSDependent;
 
             IntegrationOption option;
-            if (this.ForceDistribution == ForceDistributionType.Spread)
-                option = IntegrationOption.Spread;
+            if (this.ForceDistribution == ForceDistributionType.Distributed)
+                option = IntegrationOption.Average;
             else
-                option = IntegrationOption.Concentrated;
+                option = IntegrationOption.Point;
 
             props.integrationOption = option;
 
             props.tensileCapacityReductionFactor = this.OverallRF;
-            props.tensileCapacity = UnitHelper.ConvertForce(this.TensileCapacity, this.unitSystem);
+            props.tensileCapacity = UnitHelper.ConvertToUnitSystem(this.TensileCapacity, this.unitSystem);
             props.surfaceAreaFactor = this.SurfaceAreaFactor;
             props.interfaceAdhesion = this.interfaceAdhesion;
             props.forceOrientation = this.ForceOrientation;

@@ -332,7 +332,7 @@ namespace RenvaLia
 			{
 				string text = interfaceAdhesion.ToString();
 				bool isMetric = unitSystem == Ixtador.UnitSystem.Metric;
-				string text3 = (isMetric ? " lb/in" : " kN/m");
+				string text3 = (isMetric ? " kN/m" : " lb/in");
 				return text + text3;
 			}
 		}
@@ -359,7 +359,7 @@ namespace RenvaLia
 			GeosyntheticCalculatedProperties parameters = default(GeosyntheticCalculatedProperties);
 			parameters.foSDependent = IsFofSDependent;
 			bool isDistributed = ForceDistribution == ForceDistributionType.Distributed;
-			parameters.integrationOption = (isDistributed ? IntegrationOption.Discrete : IntegrationOption.Continuous);
+			parameters.integrationOption = (isDistributed ? IntegrationOption.Average : IntegrationOption.Point);
 			parameters.interfaceShearAngle = InterfaceShearAngle;
 			parameters.faceAnchorage = Anchorage;
 			parameters.pulloutReductionFactor = ResRF;

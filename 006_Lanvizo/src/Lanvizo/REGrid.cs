@@ -414,7 +414,7 @@ namespace Lanvizo
 		{
 			GeosyntheticCalculatedProperties calculatedProperties = default(GeosyntheticCalculatedProperties);
 			calculatedProperties.foSDependent = new bool?(this.IsFofSDependent);
-			calculatedProperties.integrationOption = new IntegrationOption?((this.ForceDistribution != REGrid.ForceDistributionType.Distributed) ? IntegrationOption.ConcentratedPerpendicular : IntegrationOption.Distributed);
+			calculatedProperties.integrationOption = new IntegrationOption?((this.ForceDistribution != REGrid.ForceDistributionType.Distributed) ? IntegrationOption.Point : IntegrationOption.Average);
 			calculatedProperties.interfaceShearAngle = new double?(this.InterfaceShearAngleValue);
 			calculatedProperties.faceAnchorage = new bool?(this.Anchorage);
 			calculatedProperties.forceOrientation = new double?(this.ForceOrientation);

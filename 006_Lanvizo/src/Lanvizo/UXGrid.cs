@@ -327,7 +327,7 @@ namespace Lanvizo
       geosyntheticInfo.integrationOption = new Nullable<IntegrationOption>(
         (ForceDistribution == ForceDistributionType.Concentrated)
           ? IntegrationOption.Point
-          : IntegrationOption.Length);
+          : IntegrationOption.Average);
       geosyntheticInfo.interfaceShearAngle = new Nullable<double>(InterfaceShearAngle);
       geosyntheticInfo.faceAnchorage = new Nullable<bool>(Anchorage);
       geosyntheticInfo.forceOrientation = new Nullable<double>(ForceOrientation);
