@@ -394,7 +394,7 @@ namespace Lmadmin.BA
                     case LaunchAction.Uninstall: return LmadminBA.GetString("IVM_Applied_Uninstall");
                     case LaunchAction.UpdateReplace:
                     case LaunchAction.UpdateReplaceEmbedded: return LmadminBA.GetString("IVM_Applied_Update");
-                    default: return LmadminBA.GetString("IVM_Applied_UnkownAction");
+                    default: return LmadminBA.GetString("IVM_Applied_UnknownAction");
                 }
             }
         }
