@@ -13,7 +13,7 @@ namespace ixtador.mngsrv.impl
     {
         private readonly double[][] points;
 
-        public Function2D(IOC oc)
+        internal Function2D(IOC oc)
         {
             points = oc.Children
                 .Select(child => child.GetValue<string>().Split((char[])null, StringSplitOptions.RemoveEmptyEntries)

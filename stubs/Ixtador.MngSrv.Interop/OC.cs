@@ -14,7 +14,7 @@ namespace ixtador.mngsrv.impl
         private readonly List<IOC> children = new List<IOC>();
         private string value;
 
-        public OC(string name, object value)
+        internal OC(string name, object value)
         {
             Name = name;
             SetValue(value);
