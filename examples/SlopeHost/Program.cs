@@ -21,6 +21,7 @@ string[] options = { "--intersect", "--begin", "--end" };
 
 for (int i = 2; i < args.Length; ++i)
 {
+    string given = args[i];
     try
     {
         int row = Array.IndexOf(options, args[i]);
@@ -47,7 +48,7 @@ for (int i = 2; i < args.Length; ++i)
     }
     catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException || e is OverflowException)
     {
-        Console.Error.WriteLine($"{args[i]}: {e.Message}");
+        Console.Error.WriteLine($"{given}: {e.Message}");
         return 2;
     }
 }
