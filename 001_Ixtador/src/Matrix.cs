@@ -251,7 +251,8 @@ namespace Ixtador
 
         public override bool Equals(object obj)
         {
-            return impl.Equals(obj);
+            Matrix other = obj as Matrix;
+            return (object)other != null ? impl.Equals(other.impl) : impl.Equals(obj);
         }
 
         /// <summary>

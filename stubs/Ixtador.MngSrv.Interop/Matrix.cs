@@ -262,7 +262,6 @@ namespace ixtador.mngsrv.impl
             {
                 case IMatrix matrix: return Equals(matrix.As2DArray());
                 case double[,] array: return Equals(array);
-                case Ixtador.Matrix matrix: return Equals(matrix.As2DArray());
                 default: return false;
             }
         }

@@ -50,6 +50,7 @@ namespace Ixtador.Tests
 
             Matrix clone = a.Clone();
             Assert.True(clone == a);
+            Assert.True(clone.Equals((object)a));
             Assert.Equal(a.GetHashCode(), clone.GetHashCode());
             clone[0, 0] = 9;
             Assert.True(clone != a);
