@@ -24,8 +24,7 @@ namespace Ixtador
         {
             // Assembly.GetType returns null when no type has this full name, and the match is case
             // sensitive.
-            var assemblyName = "ixtador.mngsrv.impl." + name;
-            return asmMngSrv.GetType(assemblyName);
+            return asmMngSrv.GetType("ixtador.mngsrv.impl." + name);
         }
 
         public static Interface CreateObject<Interface>(Type type, params object[] args)
@@ -42,8 +41,7 @@ namespace Ixtador
             // Only public static methods are found; a null method makes Delegate.CreateDelegate
             // throw.
             MethodInfo method = type.GetMethod(name, flags);
-            Delegate temp = Delegate.CreateDelegate(typeof(Signature), method);
-            return temp as Signature;
+            return Delegate.CreateDelegate(typeof(Signature), method) as Signature;
         }
     }
 }

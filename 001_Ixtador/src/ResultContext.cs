@@ -13,8 +13,8 @@ namespace Ixtador
         private static Type functionType = Factory.GetType("ResultContext");
         private delegate ResultType GetContextType();
         private static GetContextType typeMethod = Factory.CreateDelegate<GetContextType>(functionType, "Type");
-        private static Type getParamType = Factory.GetType("ShallowContext");
-        private static IShallowContext impl = Factory.CreateObject<IShallowContext>(getParamType, new object[]{});
+        private static Type shallowContextType = Factory.GetType("ShallowContext");
+        private static IShallowContext impl = Factory.CreateObject<IShallowContext>(shallowContextType, new object[]{});
 
         public static ResultType Type()
         {
