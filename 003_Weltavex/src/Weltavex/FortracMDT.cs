@@ -9,39 +9,39 @@ namespace Weltavex
 	{
         public FortracMDT()
         {
-            ujUnitSystem = UnitDisplay.GetDefaultUnitSystem();
+            unitSystem = UnitDisplay.GetDefaultUnitSystem();
             InternalFrictionAngle = 0;
             PulloutCoefficient = 0.9;
             ForceOrientation = 0;
             ResRF = 1.0;
         }
 
-        private UnitSystem ujUnitSystem;
-        private FortracMDTProduct fpmodFortracMDTModelValue;
-        private MDTSoilGroup dpmdtsgSoilGroupValue;
-        private double dInternalFrictionAngle;
-        private double dPulloutCoefficient;
-        private double dResRF;
-        private MDTDesignLife dpmdtdlDesignLifeValue;
-        private MDTpHrange dpmdtphPHValue;
-        private bool daFaceAnchorageValue;
-        private double dedEmbedmentTypeFactorValue = 1.0;
-        private double dEmbedmentFactorInputValue = 1.0;
-        private bool dfofssDependentValue;
-        private ForceDistributionType fdtForceDistributionValue;
-        private double dForceOrientationValue;
-        private double dintadInterfaceAdhesionValue;
+        private UnitSystem unitSystem;
+        private FortracMDTProduct fortracMDTModel;
+        private MDTSoilGroup soilGroup;
+        private double internalFrictionAngle;
+        private double pulloutCoefficient;
+        private double resRF;
+        private MDTDesignLife designLife;
+        private MDTpHrange pHRange;
+        private bool faceAnchorage;
+        private double embedmentTypeFactor = 1.0;
+        private double embedmentFactorInput = 1.0;
+        private bool isFofSDependent;
+        private ForceDistributionType forceDistribution;
+        private double forceOrientation;
+        private double interfaceAdhesion;
 
         [LabelAttribute("Fortrac® T Product")]
 		public FortracMDT.FortracMDTProduct FortracMDTModel
 		{
 			get
 			{
-				return this.fpmodFortracMDTModelValue;
+				return this.fortracMDTModel;
 			}
 			set
 			{
-				this.fpmodFortracMDTModelValue = value;
+				this.fortracMDTModel = value;
 			}
 		}
 			
@@ -50,11 +50,11 @@ namespace Weltavex
 		{
 			get
 			{
-				return this.dpmdtsgSoilGroupValue;
+				return this.soilGroup;
 			}
 			set
 			{
-				this.dpmdtsgSoilGroupValue = value;
+				this.soilGroup = value;
 			}
 		}
 
@@ -63,11 +63,11 @@ namespace Weltavex
 		{
 			get
 			{
-				return this.dInternalFrictionAngle;
+				return this.internalFrictionAngle;
 			}
 			set
 			{
-				this.dInternalFrictionAngle = value;
+				this.internalFrictionAngle = value;
 			}
 		}
 
@@ -76,11 +76,11 @@ namespace Weltavex
 		{
 			get
 			{
-				return this.dPulloutCoefficient;
+				return this.pulloutCoefficient;
 			}
 			set
 			{
-				this.dPulloutCoefficient = value;
+				this.pulloutCoefficient = value;
 			}
 		}
 
@@ -107,11 +107,11 @@ namespace Weltavex
 		{
 			get
 			{
-				return this.dResRF;
+				return this.resRF;
 			}
 			set
 			{
-				this.dResRF = value;
+				this.resRF = value;
 			}
 		}
 
@@ -120,11 +120,11 @@ namespace Weltavex
 		{
 			get
 			{
-				return this.dpmdtdlDesignLifeValue;
+				return this.designLife;
 			}
 			set
 			{
-				this.dpmdtdlDesignLifeValue = value;
+				this.designLife = value;
 			}
 		}
 
@@ -133,11 +133,11 @@ namespace Weltavex
 		{
 			get
 			{
-				return this.dpmdtphPHValue;
+				return this.pHRange;
 			}
 			set
 			{
-				this.dpmdtphPHValue = value;
+				this.pHRange = value;
 			}
 		}
 
@@ -146,11 +146,11 @@ namespace Weltavex
 		{
 			get
 			{
-				return this.daFaceAnchorageValue;
+				return this.faceAnchorage;
 			}
 			set
 			{
-				this.daFaceAnchorageValue = value;
+				this.faceAnchorage = value;
 			}
 		}
 
@@ -159,7 +159,7 @@ namespace Weltavex
 		{
 			get
 			{
-				return UnitDisplay.FormatTensileCapacity(this.TensileCapacity, this.ujUnitSystem);
+				return UnitDisplay.FormatTensileCapacity(this.TensileCapacity, this.unitSystem);
 			}
 		}
 
@@ -276,7 +276,7 @@ namespace Weltavex
 		{
             get
 			{
-				return this.CreepReductionFactor * this.InstallationDamageFactor * this.dedEmbedmentTypeFactorValue * this.EnvironmentalFactor * this.dEmbedmentFactorInputValue;
+				return this.CreepReductionFactor * this.InstallationDamageFactor * this.embedmentTypeFactor * this.EnvironmentalFactor * this.embedmentFactorInput;
 			}
 		}
 
@@ -293,7 +293,7 @@ namespace Weltavex
 		{
             get
 			{
-                return UnitDisplay.ToDisplayUnits(this.TensileCapacity, this.ujUnitSystem) / this.OverallReductionFactor;
+                return UnitDisplay.ToDisplayUnits(this.TensileCapacity, this.unitSystem) / this.OverallReductionFactor;
             }
 		}
 
@@ -302,7 +302,7 @@ namespace Weltavex
 		{
             get
                 {
-                    return UnitDisplay.FormatFactoredCapacity(this.FactoredTensileCapacity, this.IsFofSDependent, this.ujUnitSystem);
+                    return UnitDisplay.FormatFactoredCapacity(this.FactoredTensileCapacity, this.IsFofSDependent, this.unitSystem);
 			}
 		}
 
@@ -311,11 +311,11 @@ namespace Weltavex
 		{
 			get
 			{
-                return this.dfofssDependentValue;
+                return this.isFofSDependent;
 			}
 			set
 			{
-				this.dfofssDependentValue = value;
+				this.isFofSDependent = value;
 			}
 		}
         
@@ -324,11 +324,11 @@ namespace Weltavex
 		{
 			get
 			{
-                return this.fdtForceDistributionValue;
+                return this.forceDistribution;
 			}
 			set
 			{
-				this.fdtForceDistributionValue = value;
+				this.forceDistribution = value;
 			}
 		}
 
@@ -337,11 +337,11 @@ namespace Weltavex
 		{
 			get
 			{
-                return this.dForceOrientationValue;
+                return this.forceOrientation;
 			}
 			set
 			{
-				this.dForceOrientationValue = value;
+				this.forceOrientation = value;
 			}
 		}
 
@@ -350,8 +350,8 @@ namespace Weltavex
 		{
 			get
 			{
-                string strSpace = this.ujUnitSystem == UnitSystem.Metric ? ResourceDecoder.DecodeString("", 63150) : ResourceDecoder.DecodeString("", 59398);
-                return this.dintadInterfaceAdhesionValue.ToString() + strSpace;
+                string strUnit = this.unitSystem == UnitSystem.Metric ? ResourceDecoder.DecodeString("", 63150) : ResourceDecoder.DecodeString("", 59398);
+                return this.interfaceAdhesion.ToString() + strUnit;
             }
 		}
 
@@ -374,9 +374,9 @@ namespace Weltavex
             cpsProperties.interfaceShearAngle = this.InterfaceShearAngle;
             cpsProperties.pulloutReductionFactor = this.ResRF;
             cpsProperties.forceOrientation = this.ForceOrientation;
-            cpsProperties.tensileCapacity = UnitDisplay.ToDisplayUnits(this.TensileCapacity, this.ujUnitSystem);
+            cpsProperties.tensileCapacity = UnitDisplay.ToDisplayUnits(this.TensileCapacity, this.unitSystem);
             cpsProperties.tensileCapacityReductionFactor = this.OverallReductionFactor;
-            cpsProperties.interfaceAdhesion = this.dintadInterfaceAdhesionValue;
+            cpsProperties.interfaceAdhesion = this.interfaceAdhesion;
 
             this.SetProperties(cpsProperties);
         }

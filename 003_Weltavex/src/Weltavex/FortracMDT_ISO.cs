@@ -69,7 +69,7 @@ namespace Weltavex
         [Label("Pullout Coefficient")]
         public double PulloutCoefficient { get; set; }
 
-        private double InterfaceShearAngleRad
+        private double InterfaceShearAngle
         {
             get
             {
@@ -81,7 +81,7 @@ namespace Weltavex
         [Label("Interface Shear Angle (\u00B0)")]
         public string InterfaceShearAngleDisplay
         {
-            get { return UnitHelper.FormatValue(InterfaceShearAngleRad, 2u); }
+            get { return UnitHelper.FormatValue(InterfaceShearAngle, 2u); }
         }
 
         [Label("Pullout Resistance Reduction Factor")]
@@ -156,7 +156,7 @@ namespace Weltavex
             }
         }
 
-        private double DesignLifeFn
+        private double CreepReductionFactor
         {
             get
             {
@@ -174,7 +174,7 @@ namespace Weltavex
             }
         }
 
-        private double epsilon0
+        private double InstallationDamageFactor
         {
             get
             {
@@ -261,7 +261,7 @@ namespace Weltavex
             }
         }
 
-        private double chiM
+        private double EnvironmentalFactor
         {
             get
             {
@@ -303,7 +303,7 @@ namespace Weltavex
 
         private double OverallRF
         {
-            get { return DesignLifeFn * epsilon0 * _otherRF * chiM * endL; }
+            get { return CreepReductionFactor * InstallationDamageFactor * _otherRF * EnvironmentalFactor * endL; }
         } 
 
         [Label("Overall Reduction Factor")]
@@ -358,7 +358,7 @@ namespace Weltavex
                 foSDependent = IsFofSDependent,
                 faceAnchorage = Anchorage,
                 integrationOption = (ForceDistribution == ForceDistributionType.Distributed ? IntegrationOption.Average : IntegrationOption.Point),
-                interfaceShearAngle = InterfaceShearAngleRad,
+                interfaceShearAngle = InterfaceShearAngle,
                 pulloutReductionFactor = ResRF,
                 forceOrientation = ForceOrientation,
                 tensileCapacity = UnitDisplay.ToDisplayUnits(TensileCapacity, _unitSystem),
