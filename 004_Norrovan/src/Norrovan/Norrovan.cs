@@ -167,8 +167,7 @@ namespace Norrovan
             get
             {
                 var phi = InternalFrictionAngle * Math.PI / 180.0;
-                var a = Math.Atan(PulloutCoefficient * Math.Tan(phi));
-                return a * 180.0 / Math.PI;
+                return Math.Atan(PulloutCoefficient * Math.Tan(phi)) * 180.0 / Math.PI;
             }
         }
 

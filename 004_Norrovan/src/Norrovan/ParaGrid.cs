@@ -150,8 +150,8 @@ namespace Norrovan
 		{
 			get
 			{
-				double num = InternalFrictionAngle * 3.1415926535897931 / 180.0;
-				return Math.Atan(PulloutCoefficient * Math.Tan(num)) * 57.295779513082323;
+				double radians = InternalFrictionAngle * Math.PI / 180.0;
+				return Math.Atan(PulloutCoefficient * Math.Tan(radians)) * (180.0 / Math.PI);
 			}
 		}
 
@@ -490,7 +490,7 @@ namespace Norrovan
 			}
 		}
 
-		private double FactorTensileCapacityD
+		private double FactoredTensileCapacity
 		{
 			get
 			{
@@ -503,7 +503,7 @@ namespace Norrovan
 		{
 			get
 			{
-				return UnitHelper.FormatFactoredWithUnit(FactorTensileCapacityD, IsFofSDependent, selectedUnits);
+				return UnitHelper.FormatFactoredWithUnit(FactoredTensileCapacity, IsFofSDependent, selectedUnits);
 			}
 		}
 

@@ -85,10 +85,7 @@ namespace Norrovan
 
         double GetInterfaceShearAngle()
         {
-            double radians;
-            double u = this.m_internalFrictionAngle;
-
-            radians = u * System.Math.PI / 180.0;
+            double radians = this.m_internalFrictionAngle * System.Math.PI / 180.0;
 
             return System.Math.Atan(this.PulloutCoefficient * System.Math.Tan(radians)) * 180.0 / System.Math.PI;
         }
@@ -161,9 +158,7 @@ namespace Norrovan
         {
             get
             {
-                double u = this.GetTensileCapacity();
-
-                return UnitHelper.FormatWithUnit(u, m_unitSystem);
+                return UnitHelper.FormatWithUnit(this.GetTensileCapacity(), m_unitSystem);
             }
         }
 

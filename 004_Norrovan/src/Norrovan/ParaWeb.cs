@@ -121,8 +121,7 @@ namespace Norrovan
             get
             {
                 var radians = this.InternalFrictionAngle * Math.PI / 180;
-                var result = Math.Atan(this.PulloutCoefficient * Math.Tan(radians)) * (180 / Math.PI);
-                return result;
+                return Math.Atan(this.PulloutCoefficient * Math.Tan(radians)) * (180 / Math.PI);
             }
         }
 
