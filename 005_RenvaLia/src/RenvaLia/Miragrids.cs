@@ -124,8 +124,8 @@ namespace RenvaLia
 		{
 			get
 			{
-				double num = InternalFrictionAngle * Math.PI / 180.0;
-				return Math.Atan(PulloutCoefficient * Math.Tan(num)) * (180.0 / Math.PI);
+				double radians = InternalFrictionAngle * Math.PI / 180.0;
+				return Math.Atan(PulloutCoefficient * Math.Tan(radians)) * (180.0 / Math.PI);
 			}
 		}
 
@@ -330,10 +330,7 @@ namespace RenvaLia
 		{
 			get
 			{
-				string text = interfaceAdhesion.ToString();
-				bool isMetric = unitSystem == Ixtador.UnitSystem.Metric;
-				string text3 = (isMetric ? " kN/m" : " lb/in");
-				return text + text3;
+				return interfaceAdhesion + (unitSystem == Ixtador.UnitSystem.Metric ? " kN/m" : " lb/in");
 			}
 		}
 
@@ -358,8 +355,7 @@ namespace RenvaLia
 		{
 			GeosyntheticCalculatedProperties parameters = default(GeosyntheticCalculatedProperties);
 			parameters.foSDependent = IsFofSDependent;
-			bool isDistributed = ForceDistribution == ForceDistributionType.Distributed;
-			parameters.integrationOption = (isDistributed ? IntegrationOption.Average : IntegrationOption.Point);
+			parameters.integrationOption = (ForceDistribution == ForceDistributionType.Distributed ? IntegrationOption.Average : IntegrationOption.Point);
 			parameters.interfaceShearAngle = InterfaceShearAngle;
 			parameters.faceAnchorage = Anchorage;
 			parameters.pulloutReductionFactor = ResRF;
