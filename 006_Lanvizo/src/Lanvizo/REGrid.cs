@@ -214,8 +214,8 @@ namespace Lanvizo
 		{
 			get
 			{
-				double radian = this.internalFrictionAngle * 3.1415926535897931 / 180.0;
-				return Math.Atan(this.pulloutCoefficient * Math.Tan(radian)) * 180.0 / 3.1415926535897931;
+				double radian = this.internalFrictionAngle * Math.PI / 180.0;
+				return Math.Atan(this.pulloutCoefficient * Math.Tan(radian)) * 180.0 / Math.PI;
 			}
 		}
 
@@ -228,7 +228,7 @@ namespace Lanvizo
 			}
 		}
 
-		private double PulloutCoefficientRF
+		private double SoilTempRF
 		{
 			get
 			{
@@ -351,7 +351,7 @@ namespace Lanvizo
 		{
 			get
 			{
-				return this.PulloutCoefficientRF * this.NominalTensileLoadRF * this.partialFactorOfSafety * this.environmentalRF * this.unitWeightRF;
+				return this.SoilTempRF * this.NominalTensileLoadRF * this.partialFactorOfSafety * this.environmentalRF * this.unitWeightRF;
 			}
 		}
 
@@ -413,16 +413,16 @@ namespace Lanvizo
 		public void Initialize()
 		{
 			GeosyntheticCalculatedProperties calculatedProperties = default(GeosyntheticCalculatedProperties);
-			calculatedProperties.foSDependent = new bool?(this.IsFofSDependent);
-			calculatedProperties.integrationOption = new IntegrationOption?((this.ForceDistribution != REGrid.ForceDistributionType.Distributed) ? IntegrationOption.Point : IntegrationOption.Average);
-			calculatedProperties.interfaceShearAngle = new double?(this.InterfaceShearAngleValue);
-			calculatedProperties.faceAnchorage = new bool?(this.Anchorage);
-			calculatedProperties.forceOrientation = new double?(this.ForceOrientation);
-			calculatedProperties.tensileCapacityReductionFactor = new double?(this.OverallRFValue);
-			calculatedProperties.pulloutReductionFactor = new double?(this.PulloutResistanceRF);
-			calculatedProperties.tensileCapacity = new double?(GridCalculations.ToDisplayUnits(this.TensileCapacity, this.unitSystem));
-			calculatedProperties.interfaceAdhesion = new double?(this.interfaceAdhesion);
-			calculatedProperties.surfaceAreaFactor = new double?(this.SurfaceAreaFactor);
+			calculatedProperties.foSDependent = this.IsFofSDependent;
+			calculatedProperties.integrationOption = (this.ForceDistribution != REGrid.ForceDistributionType.Distributed) ? IntegrationOption.Point : IntegrationOption.Average;
+			calculatedProperties.interfaceShearAngle = this.InterfaceShearAngleValue;
+			calculatedProperties.faceAnchorage = this.Anchorage;
+			calculatedProperties.forceOrientation = this.ForceOrientation;
+			calculatedProperties.tensileCapacityReductionFactor = this.OverallRFValue;
+			calculatedProperties.pulloutReductionFactor = this.PulloutResistanceRF;
+			calculatedProperties.tensileCapacity = GridCalculations.ToDisplayUnits(this.TensileCapacity, this.unitSystem);
+			calculatedProperties.interfaceAdhesion = this.interfaceAdhesion;
+			calculatedProperties.surfaceAreaFactor = this.SurfaceAreaFactor;
 			base.SetProperties(calculatedProperties);
 		}
 	}

@@ -1,7 +1,6 @@
 using System;
 using Ixtador;
 using Ixtador.Slope.Reinforcement;
-using Math = System.Math;
 
 namespace Lanvizo
 {
@@ -17,7 +16,7 @@ namespace Lanvizo
     private UXGridProduct _gridModel;
     private UXSoilType _soilType;
     private double _phi = 0.0;
-    private double _μ = 1.0 /* (0 - 1) */;
+    private double _pulloutResistanceRF = 1.0 /* (0 - 1) */;
     private UXDesignLife _designLife;
     private bool _faceAnchorage = false;
     private bool _isFofSDependent = false;
@@ -76,8 +75,8 @@ namespace Lanvizo
     [LabelAttribute("Pullout Resistance Reduction Factor")]
     public double PulloutResistanceRF
     {
-      get { return this._μ; }
-      set { this._μ = value; }
+      get { return this._pulloutResistanceRF; }
+      set { this._pulloutResistanceRF = value; }
     }
 
     /// <summary>
@@ -239,10 +238,10 @@ namespace Lanvizo
     [LabelAttribute("Tensile Capacity")]
     public string TensileCapacityDisplay
     {
-      get { return GridCalculations.TensileCapacityText(RF2, _unitSystem); }
+      get { return GridCalculations.TensileCapacityText(TensileCapacity, _unitSystem); }
     }
 
-    private double RF2
+    private double TensileCapacity
     {
       get
       {
@@ -281,9 +280,9 @@ namespace Lanvizo
       get { return GridCalculations.FormatValue(this.ReductionFactor, 4); }
     }
 
-    private double TensileCapacityKNPerM
+    private double FactoredTensileCapacity
     {
-      get { return GridCalculations.ToDisplayUnits(this.RF2, this._unitSystem) / this.ReductionFactor; }
+      get { return GridCalculations.ToDisplayUnits(this.TensileCapacity, this._unitSystem) / this.ReductionFactor; }
     }
 
     /// <summary>
@@ -292,7 +291,7 @@ namespace Lanvizo
     [LabelAttribute("Factored Tensile Capacity")]
     public string FactoredTensileCapacityDisplay
     {
-      get { return GridCalculations.FactoredCapacityText(this.TensileCapacityKNPerM, this.IsFofSDependent, this._unitSystem); }
+      get { return GridCalculations.FactoredCapacityText(this.FactoredTensileCapacity, this.IsFofSDependent, this._unitSystem); }
     }
 
     /// <summary>
@@ -323,20 +322,19 @@ namespace Lanvizo
       Ixtador.Slope.Reinforcement.GeosyntheticCalculatedProperties geosyntheticInfo =
         new Ixtador.Slope.Reinforcement.GeosyntheticCalculatedProperties();
 
-      geosyntheticInfo.foSDependent = new Nullable<bool>(IsFofSDependent);
-      geosyntheticInfo.integrationOption = new Nullable<IntegrationOption>(
+      geosyntheticInfo.foSDependent = IsFofSDependent;
+      geosyntheticInfo.integrationOption =
         (ForceDistribution == ForceDistributionType.Concentrated)
           ? IntegrationOption.Point
-          : IntegrationOption.Average);
-      geosyntheticInfo.interfaceShearAngle = new Nullable<double>(InterfaceShearAngle);
-      geosyntheticInfo.faceAnchorage = new Nullable<bool>(Anchorage);
-      geosyntheticInfo.forceOrientation = new Nullable<double>(ForceOrientation);
-      geosyntheticInfo.tensileCapacityReductionFactor = new Nullable<double>(ReductionFactor);
-      geosyntheticInfo.pulloutReductionFactor = new Nullable<double>(PulloutResistanceRF);
-      geosyntheticInfo.tensileCapacity = new Nullable<double>(GridCalculations.ToDisplayUnits(RF2, _unitSystem));
-      double adhesion = _adhesion;
-      geosyntheticInfo.interfaceAdhesion = new Nullable<double>(adhesion);
-      geosyntheticInfo.surfaceAreaFactor = new Nullable<double>(SurfaceAreaFactor);
+          : IntegrationOption.Average;
+      geosyntheticInfo.interfaceShearAngle = InterfaceShearAngle;
+      geosyntheticInfo.faceAnchorage = Anchorage;
+      geosyntheticInfo.forceOrientation = ForceOrientation;
+      geosyntheticInfo.tensileCapacityReductionFactor = ReductionFactor;
+      geosyntheticInfo.pulloutReductionFactor = PulloutResistanceRF;
+      geosyntheticInfo.tensileCapacity = GridCalculations.ToDisplayUnits(TensileCapacity, _unitSystem);
+      geosyntheticInfo.interfaceAdhesion = _adhesion;
+      geosyntheticInfo.surfaceAreaFactor = SurfaceAreaFactor;
       base.SetProperties(geosyntheticInfo);
     }
     #endregion
