@@ -308,8 +308,7 @@ namespace Lmadmin.BA
         {
             get
             {
-                bool ret = this.root.State == InstallationState.TrustedStorageCheck && !this.TSCheckCompleted;
-                return ret;
+                return this.root.State == InstallationState.TrustedStorageCheck && !this.TSCheckCompleted;
             }
         }
 
@@ -861,7 +860,7 @@ namespace Lmadmin.BA
             if(this.root.State == InstallationState.DetectedNewer || 
                 this.root.State == InstallationState.DetectedOlder ||
                 this.root.State == InstallationState.DetectedLegacy) {
-                    welcomeDescription = welcomeDescription = LmadminBA.GetString("IVM_welcomeDescription_Existing");
+                    welcomeDescription = LmadminBA.GetString("IVM_welcomeDescription_Existing");
 
             } else if (this.root.State == InstallationState.DetectedAbsent) {
                 welcomeDescription = LmadminBA.GetString("IVM_welcomeDescription_Install") + Environment.NewLine + Environment.NewLine +
@@ -877,8 +876,7 @@ namespace Lmadmin.BA
             TSCheckCompleted = false;
             // prevInstallFolder is null if the registry had no InstallFolder value; the check then
             // gets a path starting with just the separator.
-            CheckResult cResult = Utility.IxtadorTrustedStorageCheck(this.prevInstallFolder + "\\" + productFolder);
-            e.Result = cResult;
+            e.Result = Utility.IxtadorTrustedStorageCheck(this.prevInstallFolder + "\\" + productFolder);
         }
 
         private void tsCheckBW_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
@@ -1102,7 +1100,7 @@ namespace Lmadmin.BA
 
                 // The operation was canceled (ERROR_CANCELLED) while applying:
                 // go back to the state before applying.
-                if (InstallationState.Applying == this.root.State && 1223 == e.ErrorCode)
+                if (InstallationState.Applying == this.root.State && (int)Error.UserCancelled == e.ErrorCode)
                 {
                     this.root.State = this.root.PreApplyState;
                     return;
