@@ -406,7 +406,7 @@ namespace Norrovan
             }
         }
 
-        private double TempParticleRF
+        private double ParticleSizeRF
         {
             get
             {
@@ -480,7 +480,7 @@ namespace Norrovan
             }
         }
 
-        private double FillDepthRF
+        private double DegradationRF
         {
             get
             {
@@ -502,7 +502,7 @@ namespace Norrovan
         {
             get
             {
-                return this.AnalysisRF * this.otherReductionFactor * this.TempRF * this.TempParticleRF * this.FillDepthRF;
+                return this.AnalysisRF * this.otherReductionFactor * this.TempRF * this.ParticleSizeRF * this.DegradationRF;
             }
         }
 
