@@ -88,8 +88,8 @@ namespace Weltavex
 		{
 			get
 			{
-				double dTempRadians = this.InternalFrictionAngle * Math.PI / 180.0;
-				return Math.Atan(this.PulloutCoefficient * Math.Tan(dTempRadians)) * (180.0 / Math.PI);
+				double radians = this.InternalFrictionAngle * Math.PI / 180.0;
+				return Math.Atan(this.PulloutCoefficient * Math.Tan(radians)) * (180.0 / Math.PI);
 			}
 		}
 
@@ -350,8 +350,8 @@ namespace Weltavex
 		{
 			get
 			{
-                string strUnit = this.unitSystem == UnitSystem.Metric ? ResourceDecoder.DecodeString("", 63150) : ResourceDecoder.DecodeString("", 59398);
-                return this.interfaceAdhesion.ToString() + strUnit;
+                string unit = this.unitSystem == UnitSystem.Metric ? ResourceDecoder.DecodeString("", 63150) : ResourceDecoder.DecodeString("", 59398);
+                return this.interfaceAdhesion.ToString() + unit;
             }
 		}
 
